@@ -88,7 +88,7 @@ public static class Game
         return !keys.Contains(KeyCode.None);
     }
 
-    static T Showing<T>(string name) where T : Component =>
+    public static T Showing<T>(string name) where T : Component =>
         Host.Live().Where(o => o.name == name).Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null);
 
     static void Frames(float seconds, params KeyCode[] keys)
