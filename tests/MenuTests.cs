@@ -90,7 +90,9 @@ public class MenuTests
     {
         PlayerPrefs.SetFloat("highScore", 42f);
         var play = new Play();
-        play.Do("click Play", "wait 2.8");
+        play.Do("click Play", "wait 0.1");
+        play.Target(GameObject.FindGameObjectWithTag("Enemy"));
+        play.Do("wait 2.7");
         Assert.Equal(80f, Play.Get<Slider>("HealthBar").value);
 
         for (int i = 0; i < 30 && GameObject.Find("LoseMenu") == null; i++)
