@@ -228,9 +228,9 @@ public class Puzzle2 : MonoBehaviour
 
     void GetRandomNos()
     {
-        // The new array starts filled with zeros, so during the duplicate check panel 0 looks
-        // taken and is never picked.
+        // The entries not yet drawn hold -1, so only the panels already drawn count as taken.
         arr = new int[panelLevel + 1];
+        System.Array.Fill(arr, -1);
         for (int i = 0; i < arr.Length; i++)
         {
             arr[i] = NewRandomNo();
@@ -270,9 +270,9 @@ public class Puzzle2 : MonoBehaviour
 
     int GenerateNo()
     {
-        // The integer Range excludes its upper bound, so the values run from 0 to 7 and panel 8
-        // never flashes.
-        return Random.Range(0, 8);
+        // The integer Range excludes its upper bound, so the values run from 0 to 8, one for each
+        // panel.
+        return Random.Range(0, 9);
     }
 
     void ColorToGreen(int i)

@@ -16,7 +16,6 @@ public class ScoreCounter : MonoBehaviour
         highScore = PlayerPrefs.GetFloat("highScore", 0);
         if (ResetHighscor)
         {
-            // Only the stored value is cleared; the highScore field keeps the value loaded above.
             ResetHighscore();
         }
     }
@@ -64,6 +63,7 @@ public class ScoreCounter : MonoBehaviour
 
     public void ResetHighscore()
     {
+        highScore = 0;
         PlayerPrefs.SetFloat("highScore", 0);
     }
 }

@@ -110,13 +110,14 @@ public class TaskTests
         Assert.Equal(0f, At("Door1L").z, 2);
     }
 
-    // Job 14
+    // Job 14, with the high score reset in the Inspector: this game's score becomes the high score.
     [Fact]
     public void OnceTheTasksAreDoneTheRadioWinsTheGameAndKeepsTheHighScore()
     {
-        PlayerPrefs.SetFloat("highScore", 0f);
+        PlayerPrefs.SetFloat("highScore", 1000f);
         var play = new Play();
         play.Do("click Play");
+        GameObject.Find("ScoreCounter").GetComponent<ScoreCounter>().ResetHighscor = true;
         play.Repair();
         play.WalkTo(-13f, 6f);
         play.Fight(10f);
@@ -184,5 +185,22 @@ public class TaskTests
         play.Do("wait 1.2");
         Assert.Equal(2, Yellow().Length);
         Assert.Equal(1, GameObject.Find("PanelPuzzle").GetComponent<Puzzle2>().panelLevel);
+    }
+
+    // Every one of the nine panels can flash.
+    [Fact]
+    public void EveryPanelCanFlash()
+    {
+        var play = new Play();
+        var flashed = new HashSet<int>();
+        play.Do("click Play");
+        for (int game = 0; game < 200; game++)
+        {
+            Tasks.puzzle[1].SetActive(true);
+            play.Do("wait 0.1");
+            flashed.UnionWith(Yellow());
+            play.Do("press Escape", "click Restart");
+        }
+        Assert.Equal(Enumerable.Range(0, 9), flashed.OrderBy(i => i));
     }
 }
