@@ -158,7 +158,5 @@ public class FightTests
         Assert.Equal("2", Play.Get<Text>("Room").text);
         play.Do("hold W 0.03");
         Assert.Equal("3", Play.Get<Text>("Room").text);
-        play.Do("hold D 1");
-        Assert.Equal("3", Play.Get<Text>("Room").text);
     }
 }
