@@ -13,7 +13,7 @@ namespace UnityEngine
 {
     public static class Host
     {
-        public const float FrameTime = 1f / 60f;
+        internal const float FrameTime = 1f / 60f;
 
         // Where Debug.Log writes: standard error, the player's log.
         public static TextWriter Log = Console.Error;

@@ -74,7 +74,7 @@ namespace UnityEngine.UI
                 calls += call;
             }
 
-            public void Invoke(float value)
+            internal void Invoke(float value)
             {
                 calls?.Invoke(value);
             }

@@ -71,7 +71,7 @@ namespace UnityEngine
             Host.objects.Add(this);
         }
 
-        public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        internal bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         internal bool Live => inScene && !destroyed && activeInHierarchy;
 
         public static GameObject Find(string name) => Host.Live().FirstOrDefault(o => o.name == name);
