@@ -75,13 +75,19 @@ public class Play
         Do(FormattableString.Invariant($"hold {(z < from.z ? "S" : "W")} {Math.Abs(z - from.z) / 6f}"));
     }
 
-    // Fights the first enemy, repairs Task0, fights the rest of room 1's wave, then repairs Task1.
-    public void Repair()
+    // Fights the first enemy, repairs Task0, then fights the rest of room 1's wave.
+    public void RepairTask0()
     {
         Fight(1.5f);
         WalkTo(6f, 6f);
         Do("hold Space 5.1");
         Fight(4f);
+    }
+
+    // Repairs Task0, then Task1.
+    public void Repair()
+    {
+        RepairTask0();
         WalkTo(-6f, 6f);
         Do("hold Space 5.1");
     }

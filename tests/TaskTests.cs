@@ -85,10 +85,7 @@ public class TaskTests
     {
         var play = new Play();
         play.Do("click Play");
-        play.Fight(1.5f);
-        play.WalkTo(6f, 6f);
-        play.Do("hold Space 5.1");
-        play.Fight(4f);
+        play.RepairTask0();
         Assert.Equal(Color.green, ColourOf("WireBefore0"));
         Assert.Equal(Color.white, ColourOf("WireAfter0"));
 
