@@ -98,41 +98,41 @@ public class EnemySpawner : MonoBehaviour
     IEnumerator Phase1()
     {
         int enemyCount = 3;
-        // spawnedEnemyCount is shared by all waves and reset to 0 when a wave ends; it rises after
-        // each wait, so room 1 runs 12 s.
-        while (spawnedEnemyCount < enemyCount)
+        // Each wave counts its own spawns, so waves that overlap keep their counts; the count rises
+        // after each wait, so room 1 runs 12 s.
+        int spawned = 0;
+        while (spawned < enemyCount)
         {
             SpawnEnemy();
             yield return new WaitForSeconds(4);
-            spawnedEnemyCount++;
+            spawned++;
         }
-        spawnedEnemyCount = 0;
     }
 
     IEnumerator Phase2()
     {
         int enemyCount = 4;
-        while (spawnedEnemyCount < enemyCount)
+        int spawned = 0;
+        while (spawned < enemyCount)
         {
             SpawnEnemy();
             yield return new WaitForSeconds(2);
-            spawnedEnemyCount++;
+            spawned++;
         }
-        spawnedEnemyCount = 0;
 
     }
 
     IEnumerator Phase3()
     {
         int enemyCount = 2;
+        int spawned = 0;
 
-        while (spawnedEnemyCount < enemyCount)
+        while (spawned < enemyCount)
         {
             SpawnEnemy();
             yield return new WaitForSeconds(2);
-            spawnedEnemyCount++;
+            spawned++;
         }
-        spawnedEnemyCount = 0;
     }
 
     public void UpgradeCurrency()

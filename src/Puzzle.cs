@@ -104,14 +104,14 @@ public class Puzzle : MonoBehaviour
 
         // Each wire is counted once through its puzzleDone flag, so wireDone can reach
         // LshapeWire.Length at most.
-        if (!puzzleDone[0] && Mathf.Abs(compareRotation[0].z) - Mathf.Abs(LshapeWire[0].transform.rotation.z) < 0.001)
+        if (!puzzleDone[0] && Mathf.Abs(Mathf.Abs(compareRotation[0].z) - Mathf.Abs(LshapeWire[0].transform.rotation.z)) < 0.001)
         {
             wireDone++;
             WireColor(2);
             puzzleDone[0] = true;
             Debug.Log("Open");
         }
-        if (!puzzleDone[1] && Mathf.Abs(LshapeWire[1].transform.rotation.z) - Mathf.Abs(compareRotation[1].z) < 0.001)
+        if (!puzzleDone[1] && Mathf.Abs(Mathf.Abs(LshapeWire[1].transform.rotation.z) - Mathf.Abs(compareRotation[1].z)) < 0.001)
         {
             wireDone++;
             WireColor(3);

@@ -40,8 +40,8 @@ public class Puzzle2 : MonoBehaviour
 
     void Update()
     {
-        // Input is ignored while the pattern is showing so that the player cannot pick during the
-        // flash.
+        // Input is ignored while the pattern or a right round's green is showing so that the player
+        // cannot pick during the flash.
         if (!done && !changingColor)
         {
             CheckPlayerInput();
@@ -186,6 +186,8 @@ public class Puzzle2 : MonoBehaviour
 
     IEnumerator correctPanel()
     {
+        // The next round's pattern clears changingColor once it has shown.
+        changingColor = true;
         panelLevel++;
         LoopAllColorToGreen();
         yield return new WaitForSeconds(0.2f);

@@ -22,24 +22,24 @@ public class SetVolume : MonoBehaviour
         {
             if (music)
             {
-                // A missing key reads as 0.
-                vol = PlayerPrefs.GetFloat("Music");
+                // A missing key reads as 1, full volume.
+                vol = PlayerPrefs.GetFloat("Music", 1);
                 slider.value = vol;
             }
             else
             {
-                vol = PlayerPrefs.GetFloat("Audio");
+                vol = PlayerPrefs.GetFloat("Audio", 1);
                 slider.value = vol;
             }
         }
         else if (music)
         {
-            sliderVal = PlayerPrefs.GetFloat("Music");
+            sliderVal = PlayerPrefs.GetFloat("Music", 1);
             slider.value = sliderVal;
         }
         else
         {
-            sliderVal = PlayerPrefs.GetFloat("Audio");
+            sliderVal = PlayerPrefs.GetFloat("Audio", 1);
             slider.value = sliderVal;
         }
     }

@@ -16,7 +16,7 @@ public class FightTests
     public void Mouse0FiresEveryFireRateButNotWhilePausedOrRepairing()
     {
         var play = new Play();
-        play.Do("click Play", "hold W D 1", "hold Space Mouse0 0.4", "wait 0.1");
+        play.Do("click Play", "hold W D 1.1", "hold Space Mouse0 0.3", "wait 0.1");
         Assert.Empty(Bullets);
         play.Do("press Escape", "hold Mouse0 0.4", "press Escape");
         Assert.Empty(Bullets);
@@ -93,6 +93,14 @@ public class FightTests
             shots.UnionWith(Bullets);
         }
         Assert.Equal(3, shots.Count);
+
+        // Room 2 entered while room 1's wave still comes: each wave sends its own count.
+        play.Do("press Escape", "click Restart");
+        play.enemiesSeen.Clear();
+        play.Fight(7f);
+        play.WalkTo(-13f, 0f);
+        play.Fight(10f);
+        Assert.Equal(7, play.enemiesSeen.Count);
     }
 
     // Job 9

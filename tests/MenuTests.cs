@@ -1,3 +1,5 @@
+using System.Collections;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -26,18 +28,24 @@ public class MenuTests
     [Fact]
     public void VolumeSlidersSetTheMixerInDecibelsAndLaterSlidersShowTheStoredValue()
     {
+        // A first launch, with nothing stored: the sliders stay at full volume.
+        ((IDictionary)typeof(PlayerPrefs).GetField("values", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
         var play = new Play();
-        play.Do("slide Music 0.1", "slide Sound 1");
+        play.Do("wait 0.1");
+        Assert.Equal(1f, Play.Get<Slider>("Music").value);
+        Assert.Equal(1f, Play.Get<Slider>("Sound").value);
+
+        play.Do("slide Music 0.1", "slide Sound 0.5");
         Assert.Contains("mixer MusicVol: -20 dB", play.Do("show"));
-        Assert.Contains("mixer SoundFX: 0 dB", play.Do("show"));
+        Assert.Contains("mixer SoundFX: -6 dB", play.Do("show"));
 
         play.Do("click Play", "press Escape", "wait 0.1");
         Assert.Equal(0.1f, Play.Get<Slider>("Music").value);
-        Assert.Equal(1f, Play.Get<Slider>("Sound").value);
-
-        play.Do("slide Sound 0.5", "click Quit", "wait 0.1");
-        Assert.Equal(0.1f, Play.Get<Slider>("Music").value);
         Assert.Equal(0.5f, Play.Get<Slider>("Sound").value);
+
+        play.Do("slide Sound 1", "click Quit", "wait 0.1");
+        Assert.Equal(0.1f, Play.Get<Slider>("Music").value);
+        Assert.Equal(1f, Play.Get<Slider>("Sound").value);
     }
 
     // Job 10

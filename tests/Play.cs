@@ -61,7 +61,7 @@ public class Play
                 Do("wait 0.1");
                 continue;
             }
-            enemiesSeen.Add(enemy);
+            enemiesSeen.UnionWith(GameObject.FindGameObjectsWithTag("Enemy"));
             Target(enemy);
             Do("hold Mouse0 0.1");
         }

@@ -105,6 +105,16 @@ public class TaskTests
         play.Do("wait 2");
         Assert.Equal(6f, At("Door1R").z, 2);
         Assert.Equal(0f, At("Door1L").z, 2);
+
+        // Wires laid the other way round are not done before they are turned.
+        play.Do("press Escape", "click Restart");
+        Puzzle wires = Tasks.puzzle[0].GetComponent<Puzzle>();
+        wires.LshapeWire[0].transform.rotation = Quaternion.Euler(0f, 0f, 180f);
+        wires.LshapeWire[1].transform.rotation = Quaternion.identity;
+        Tasks.puzzle[0].SetActive(true);
+        play.Do("wait 1");
+        Assert.Equal(Color.white, ColourOf("LWire0"));
+        Assert.Equal(Color.white, ColourOf("LWire1"));
     }
 
     // Job 14, with the high score reset in the Inspector: this game's score becomes the high score.
@@ -154,7 +164,12 @@ public class TaskTests
             }
             play.Do("wait 0.1");
             Assert.All(Enumerable.Range(0, 9), i => Assert.Equal(Color.green, ColourOf("Panel" + i)));
-            play.Do("wait 1.3");
+            // Picks while the round flashes green are not taken.
+            int last = pattern[^1];
+            play.Do("wait 0.2", "press Space");
+            Pick(play, last % 3 == 0 ? last + 1 : last - 1);
+            Assert.DoesNotContain(true, GameObject.Find("PanelPuzzle").GetComponent<Puzzle2>().panelChosen);
+            play.Do("wait 0.7");
             pattern = Yellow();
             play.Do("wait 2.1");
         }
