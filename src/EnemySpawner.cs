@@ -11,7 +11,6 @@ public class EnemySpawner : MonoBehaviour
     public int PlayerInRoomNo = 1;
     public GameObject enemy;
     public GameObject enemyBoss;
-    public int spawnedEnemyCount;
     public int spawnedRoom = 1;
     public int enemyKilledCount;
     public UpgradesMenu upgradesMenu;
@@ -32,7 +31,6 @@ public class EnemySpawner : MonoBehaviour
 
     void Start()
     {
-        spawnedEnemyCount = 0;
         StartCoroutine(Phase1());   
     }
 
