@@ -26,7 +26,7 @@ public class Enemy : MonoBehaviour
         setAudioClip = GameObject.FindGameObjectWithTag("AudioSource").GetComponent<SetAudioClip>();
         enemyHealth = maxEnemyHealth;
         player = GameObject.Find("Player");
-        scoreCounter = GameObject.FindObjectOfType<ScoreCounter>().GetComponent<ScoreCounter>();
+        scoreCounter = GameObject.FindObjectOfType<ScoreCounter>();
         enemySpawner = GameObject.FindGameObjectWithTag("EnemySpawner").GetComponent<EnemySpawner>();
         if (!EnemyBoss)
         {
@@ -60,7 +60,7 @@ public class Enemy : MonoBehaviour
 
     void Shoot()
     {
-        GameObject bullet = Instantiate(bulletPrefab, firePoint.position, firePoint.rotation) as GameObject;
+        GameObject bullet = Instantiate(bulletPrefab, firePoint.position, firePoint.rotation);
         bullet.GetComponent<Rigidbody>().AddForce(firePoint.forward * bulletForce, ForceMode.Impulse);
     }
 

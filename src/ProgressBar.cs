@@ -29,7 +29,7 @@ public class ProgressBar : MonoBehaviour
     {
         float currentOffset = current - minimum;
         float maximumOffset = maximum - minimum;
-        float fillAmount = (float)currentOffset / (float)maximumOffset;
+        float fillAmount = currentOffset / maximumOffset;
         mask.fillAmount = fillAmount;
         fill.color = color;
     }
