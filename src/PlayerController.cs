@@ -65,7 +65,6 @@ public class PlayerController : MonoBehaviour
 
             if (direction.magnitude >= 0.1f)
             {
-                float targetAngle = Mathf.Atan2(direction.x, direction.z) * Mathf.Rad2Deg + camRig.eulerAngles.y;
                 controller.Move(moveDir.normalized * speed * Time.deltaTime);
             }
         }

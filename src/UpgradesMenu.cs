@@ -69,8 +69,7 @@ public class UpgradesMenu : MonoBehaviour
         var enemies = GameObject.FindGameObjectsWithTag("Enemy");
         foreach (var enemy in enemies)
         {
-            Enemy _enemy = enemy.GetComponent<Enemy>();
-            _enemy.damageToEnemy = damageToEnemy;
+            enemy.GetComponent<Enemy>().damageToEnemy = damageToEnemy;
         }
     }
 }
