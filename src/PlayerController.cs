@@ -24,7 +24,7 @@ public class PlayerController : MonoBehaviour
 
     public Vector3 mousePos;
 
-    void start()
+    void Start()
     {
 
     }

@@ -7,15 +7,15 @@ public class ProgBar : MonoBehaviour
     public float currentProgBar;
     public bool progBarFull;
 
-    public void SetMaxProgBar(int ProgBar)
+    public void SetMaxProgBar(int progress)
     {
-        slider.maxValue = ProgBar;
-        slider.value = ProgBar;
+        slider.maxValue = progress;
+        slider.value = progress;
     }
-    public void SetProgBar(float ProgBar)
+    public void SetProgBar(float speed)
     {
-        // Accumulates per second: at a rate of 20, it fills 100 in 5 s.
-        currentProgBar += ProgBar * Time.deltaTime;
+        // Accumulates per second: at a speed of 20, it fills 100 in 5 s.
+        currentProgBar += speed * Time.deltaTime;
         slider.value = currentProgBar;
 
         // The full flag latches at 100 whatever the slider's maximum, and is never cleared here.

@@ -76,15 +76,15 @@ public class Puzzle2 : MonoBehaviour
 
     void CheckPanelTrue()
     {
-        int temp = 0;
+        int chosenCount = 0;
         for (int i = 0; i < 9; i++)
         {
             if (panelChosen[i])
             {
-                temp++;
+                chosenCount++;
             }
         }
-        playerInput = temp;
+        playerInput = chosenCount;
     }
 
     IEnumerator lvl1()
@@ -242,23 +242,23 @@ public class Puzzle2 : MonoBehaviour
 
     int NewRandomNo()
     {
-        int temp = 10;
+        int panelNo = 10;
         NoAreSame = true;
         // This keeps redrawing until the value is absent from arr, so the pattern never repeats a
         // panel.
         while (NoAreSame)
         {
-            temp = GenerateNo();
-            CheckSameNo(temp);
+            panelNo = GenerateNo();
+            CheckSameNo(panelNo);
         }
-        return temp;
+        return panelNo;
     }
 
-    void CheckSameNo(int temp)
+    void CheckSameNo(int panelNo)
     {
         for (int i = 0; i < arr.Length; i++)
         {
-            if (temp == arr[i])
+            if (panelNo == arr[i])
             {
                 NoAreSame = true;
                 return;

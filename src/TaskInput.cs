@@ -2,15 +2,15 @@ using UnityEngine;
 
 public class TaskInput : MonoBehaviour
 {
-    public static int arr = 3;
+    public static int taskCount = 3;
 
     /// <summary>
-    /// The size comes from arr when the object is created, so changing arr later does not resize
+    /// The size comes from taskCount when the object is created, so changing taskCount later does not resize
     /// this array.
     /// </summary>
-    TaskController[] taskControllerScript = new TaskController[arr];
+    TaskController[] taskControllerScript = new TaskController[taskCount];
     public GameObject[] taskControllerArray;
-    public ProgBar[] taskBarSlider = new ProgBar[arr];
+    public ProgBar[] taskBarSlider = new ProgBar[taskCount];
     public GameObject[] puzzle = new GameObject[2];
 
     public ScoreCounter scoreCounter;
@@ -45,7 +45,7 @@ public class TaskInput : MonoBehaviour
     public void Task()
     {
         // Only bars 0 and 1 fill here; bar 2 is the radio task, which opens once both are full.
-        for (int i = (arr - 2); i >= 0; i--)
+        for (int i = (taskCount - 2); i >= 0; i--)
         {
             if (Input.GetKey(KeyCode.Space) && taskControllerScript[i].entered && !taskBarSlider[i].progBarFull)
             {
@@ -86,18 +86,18 @@ public class TaskInput : MonoBehaviour
 
     public void CheckTaskCompletion()
     {
-        int i = 0;
-        for (int j = (arr - 2); j >= 0; j--)
+        int fullBars = 0;
+        for (int j = (taskCount - 2); j >= 0; j--)
         {
             if (taskBarSlider[j].progBarFull)
             {
-                i++;
+                fullBars++;
             }
         }
 
         // One full bar opens the first puzzle and two open the second and the radio task; these
         // stay set on later frames.
-        switch (i)
+        switch (fullBars)
         {
             case 1:
                 puzzle[0].SetActive(true);
