@@ -11,7 +11,6 @@ public class FightTests
     static UpgradesMenu Upgrades => GameObject.Find("UpgradesMenu").GetComponent<UpgradesMenu>();
     static TaskInput Tasks => GameObject.Find("Player").GetComponent<TaskInput>();
 
-    // Job 6
     [Fact]
     public void Mouse0FiresEveryFireRateButNotWhilePausedOrRepairing()
     {
@@ -34,7 +33,6 @@ public class FightTests
         Assert.DoesNotContain(shots[1], Host.Live());
     }
 
-    // Job 7
     [Fact]
     public void AnEnemyFacesThePlayerFiresAndDiesOfTwoHitsForTenScore()
     {
@@ -58,7 +56,7 @@ public class FightTests
         Assert.Contains("Effects: clip EnemyDead, playing", play.Do("show Effects"));
     }
 
-    // Jobs 7 and 8: the waves, each in its own room's corners; the bosses fire in bursts of 3.
+    // The waves, each in its own room's corners; the bosses fire in bursts of 3.
     [Fact]
     public void EachRoomSendsItsWaveInsideItsCorners()
     {
@@ -103,7 +101,6 @@ public class FightTests
         Assert.Equal(7, play.enemiesSeen.Count);
     }
 
-    // Job 9
     [Fact]
     public void KillMilestonesGivePointsThatBuyTheUpgrades()
     {

@@ -7,7 +7,6 @@ using Xunit;
 
 public class MenuTests
 {
-    // Job 1
     [Fact]
     public void PlayLoadsTheGameWithTimeRunningAndQuitEndsTheProgram()
     {
@@ -24,7 +23,6 @@ public class MenuTests
         Assert.True(Host.QuitAsked);
     }
 
-    // Job 2
     [Fact]
     public void VolumeSlidersSetTheMixerInDecibelsAndLaterSlidersShowTheStoredValue()
     {
@@ -48,7 +46,6 @@ public class MenuTests
         Assert.Equal(1f, Play.Get<Slider>("Sound").value);
     }
 
-    // Job 10
     [Fact]
     public void EscapePausesAndResumesAndThePauseMenuButtonsWork()
     {
@@ -92,7 +89,6 @@ public class MenuTests
         Assert.Null(GameObject.Find("UpgradeMenu"));
     }
 
-    // Jobs 11 and 17
     [Fact]
     public void EachHitCostsTwentyAndAtZeroTheLoseScreenStopsTheGame()
     {

@@ -3,7 +3,6 @@ using Xunit;
 
 public class MoveTests
 {
-    // Job 3
     [Fact]
     public void WasdWalksOnTheFloorRelativeToTheRigAndNotWhilePaused()
     {
@@ -21,7 +20,6 @@ public class MoveTests
         Assert.Equal(6f + 6f * 0.7071f, Play.At("Player").z, 0);
     }
 
-    // Job 4
     [Fact]
     public void ThePlayerTurnsToThePointUnderThePointer()
     {
@@ -36,7 +34,6 @@ public class MoveTests
         Assert.Equal(315f, GameObject.Find("Player").transform.eulerAngles.y, 0);
     }
 
-    // Job 5
     [Fact]
     public void TheRigFollowsTurnsAndZoomsWithinItsLimits()
     {

@@ -4,7 +4,7 @@ using Xunit;
 
 public class ProgressBarTest
 {
-    // Job 18: nothing in the game places a progress bar, so the test sets one up.
+    // Nothing in the game places a progress bar, so the test sets one up.
     [Fact]
     public void GetCurrentFillSetsTheMaskFillAndTheFillColour()
     {

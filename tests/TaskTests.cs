@@ -30,7 +30,6 @@ public class TaskTests
     }
     static Color ColourOf(string name) => GameObject.Find(name).GetComponent<Renderer>().material.color;
 
-    // Job 12
     [Fact]
     public void OxygenFallsUntilTheTasksAreDoneThenHealthFallsOnceItIsEmpty()
     {
@@ -51,7 +50,6 @@ public class TaskTests
         Assert.Equal(oxygen + 2f, Value("OxygenBar"), 1);
     }
 
-    // Job 13
     [Fact]
     public void HoldingSpaceInTheTaskAreasFillsTheBarsAndShowsThePuzzles()
     {
@@ -79,7 +77,6 @@ public class TaskTests
         Assert.True(Tasks.tasksDone);
     }
 
-    // Job 15
     [Fact]
     public void TurningBothWiresToTheirTargetsLightsThemAndOpensTheFirstDoor()
     {
@@ -117,7 +114,7 @@ public class TaskTests
         Assert.Equal(Color.white, ColourOf("LWire1"));
     }
 
-    // Job 14, with the high score reset in the Inspector: this game's score becomes the high score.
+    // With the high score reset in the Inspector, this game's score becomes the high score.
     [Fact]
     public void OnceTheTasksAreDoneTheRadioWinsTheGameAndKeepsTheHighScore()
     {
@@ -149,7 +146,6 @@ public class TaskTests
         Assert.Equal(score, GameObject.Find("ScoreCounter").GetComponent<ScoreCounter>().highScore);
     }
 
-    // Job 16
     [Fact]
     public void PickingFiveRoundsOfFlashedPanelsOpensTheSecondDoor()
     {
