@@ -5,8 +5,8 @@ public class TaskInput : MonoBehaviour
     public static int taskCount = 3;
 
     /// <summary>
-    /// The size comes from taskCount when the object is created, so changing taskCount later does not resize
-    /// this array.
+    /// The size comes from taskCount when the object is created, so changing taskCount later does not
+    /// resize this array.
     /// </summary>
     TaskController[] taskControllerScript = new TaskController[taskCount];
     public GameObject[] taskControllerArray;
